@@ -265,6 +265,21 @@ namespace AxPOSPRINTERLib {
             catch (System.Exception ) {
             }
         }
+        
+        /// <summary>
+        /// Off Windows there is no COM to create the control from its class id, so the stand-in
+        /// control is created and attached here in its place, and the window handle is skipped.
+        /// CreateSink is skipped too: Mono's ConnectionPointCookie throws from its finalizer,
+        /// which ends the process, and the control has no events to sink.
+        /// </summary>
+        protected override void CreateHandle() {
+            if ((System.Environment.OSVersion.Platform == System.PlatformID.Win32NT)) {
+                base.CreateHandle();
+            }
+            else if ((this.ocx == null)) {
+                this.ocx = new POSPRINTERLib.POSPrinter();
+            }
+        }
     }
     
     /// <summary>
