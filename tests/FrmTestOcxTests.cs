@@ -109,6 +109,11 @@ namespace PosPrinterOcxDotNetTest.Tests
                 Open();
                 Assert.Equal("Bytes Sent :: 2", Click("btnSendCommand"));
                 Assert.Equal(new byte[] { 5, 21 }, Receive(printer, 2));
+                window.Controls["txtCommand"].Text = " 27  64";
+                Assert.Equal("Bytes Sent :: 2", Click("btnSendCommand"));
+                Assert.Equal(new byte[] { 27, 64 }, Receive(printer, 2));
+                window.Controls["txtCommand"].Text = "0A 21";
+                Assert.Equal("Invalid command data :: 0A", Click("btnSendCommand"));
             }
         }
 

@@ -149,7 +149,7 @@ namespace PosPrinterOcxDotNetTest
 
             String strData = txtCommand.Text;
             char[] sep = new Char[] { ' '};
-            string[] strSplit = strData.Split(sep);
+            string[] strSplit = strData.Split(sep, StringSplitOptions.RemoveEmptyEntries);
             byte[] DataArr = new byte[strSplit.Length];
 
             int index = 0;
@@ -157,9 +157,16 @@ namespace PosPrinterOcxDotNetTest
             while (index < strSplit.Length)
             {
                 // Each space-separated token is parsed as a base-10 value from 0 to 255, so "05
-                // 21" gives the bytes {5, 21}. Two adjacent spaces or a leading space yield an
-                // empty token, and Convert.ToByte throws on it, as it does on any value above 255.
-                DataArr[index] = Convert.ToByte(strSplit[index], 10);
+                // 21" gives the bytes {5, 21}; extra spaces are skipped, any other token is refused.
+                try
+                {
+                    DataArr[index] = Convert.ToByte(strSplit[index], 10);
+                }
+                catch (Exception ex) when (ex is FormatException || ex is OverflowException)
+                {
+                    txtStatus.Text = "Invalid command data :: " + strSplit[index];
+                    return;
+                }
                 index++;
             }
 
