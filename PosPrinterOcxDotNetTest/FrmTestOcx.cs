@@ -171,7 +171,7 @@ namespace PosPrinterOcxDotNetTest
             }
 
             //Send to printer
-            axPOSPrinter1.SendDataArr( (Object) DataArr, (int) index);
+            axPOSPrinter1.SendDataArr(DataArr, index);
 
             //Check number of bytes written
             int iLength = axPOSPrinter1.GetBytesWritten();
@@ -202,8 +202,8 @@ namespace PosPrinterOcxDotNetTest
             byte[] Buffer = (byte[])axPOSPrinter1.ReadDataArr(200);
 
             //Check number of bytes read
-            int iReadSize = (int)axPOSPrinter1.GetBytesRead();
-            txtStatus.Text = "Read String size is : " + 0;
+            int iReadSize = axPOSPrinter1.GetBytesRead();
+            txtStatus.Text = "Read String size is : 0";
             if (iReadSize > 0)
             {
                 // Only the first iReadSize bytes of the returned array are decoded, so a short
